@@ -158,8 +158,8 @@ public class WeaponController : MonoBehaviour
 		modelPrefabs[index].SetActive(true);
 		LoadItem(modelPrefabs[index]);
 		
-		ChangeWeaponInstance();
 		mainCamera.SetActive(true);
+		ChangeWeaponInstance();
 		selectPrefabs.SetActive(false);
 	}
 }
