@@ -9,13 +9,15 @@ public class Example
 	public static void Main()
 	{
 		WeaponController controller = Build();
-		Dictionary<string, Action> weaponCommands = new()
+		Dictionary<string, Action> weaponScreenButtons = new()
 		{
 			{ "left", controller.SwitchLeft },
 			{ "right", controller.SwitchRight },
 			{ "fire", controller.Fire },
 			{ "reload", controller.Reload },
-			{ "mode", controller.SwitchFireType }
+			{ "mode", controller.SwitchFireType },
+			{ "camera on", WebCamHandler.Instance.StartWebCam },
+			{ "camera off", WebCamHandler.Instance.StopWebCam }
 		};
 		string line;
 		while((line = Console.ReadLine()) != null)
@@ -26,9 +28,9 @@ public class Example
 			{
 				controller.Open(index);
 			}
-			else if(!selecting && weaponCommands.ContainsKey(line))
+			else if(!selecting && weaponScreenButtons.ContainsKey(line))
 			{
-				weaponCommands[line]();
+				weaponScreenButtons[line]();
 			}
 			else if(line == "wait")
 			{
@@ -36,11 +38,12 @@ public class Example
 			}
 			else
 			{
-				Console.WriteLine("commands: open N, left, right, fire, reload, mode, wait");
+				Console.WriteLine("commands: open N, left, right, fire, reload, mode, camera on, camera off, wait");
 			}
 			Frames(frameTime);
 			Laser laser = controller.weapon as Laser;
-			Console.WriteLine((laser == null ? "selection" : "weapon " + controller.currentItemIndex + ", laser " + (laser.isOn ? "on" : "off") + ", " + laser.fireType) + ", coins " + ShopController.Instance.currency);
+			WebCamTexture camera = WebCamHandler.Instance.GetComponent<Renderer>().material.mainTexture as WebCamTexture;
+			Console.WriteLine((laser == null ? "selection" : "weapon " + controller.currentItemIndex + ", laser " + (laser.isOn ? "on" : "off") + ", " + laser.fireType) + ", coins " + ShopController.Instance.currency + ", camera " + (camera != null && camera.isPlaying ? "on" : "off"));
 		}
 	}
 	
@@ -94,9 +97,9 @@ public class Example
 		weapon.vzvodSemiClip = Clip(animation, "vzvod semi", 0.5f);
 		weapon.vzvodSingleClip = Clip(animation, "vzvod single", 0.5f);
 		weapon.shotEffect = Child(model, "shot effect", false).AddComponent<ShotEffect>();
-		if(weapon is Laser)
+		if(weapon is Laser laser)
 		{
-			(weapon as Laser).beam = Child(model, "beam", false);
+			laser.beam = Child(model, "beam", false);
 		}
 		return weapon;
 	}

@@ -79,9 +79,16 @@ public class WebCamHandler : MonoBehaviour
 	
 	private void IOSFix()
 	{
+		if(iosFix)
+		{
+			transform.localScale = new Vector3(transform.localScale.x, -transform.localScale.y, transform.localScale.z);
+		}
 	}
 	
 	private void SwitchOffIfWP8()
 	{
+		#if UNITY_WP8
+		gameObject.SetActive(false);
+		#endif
 	}
 }

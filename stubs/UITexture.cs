@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UITexture: WebCamHandler only gets it with GetComponent.
+// Plain stand-in for NGUI's UITexture.
 using UnityEngine;
 
 public class UITexture : MonoBehaviour

@@ -22,8 +22,6 @@ public class Object
 				field.SetValue(pair.Value, value is Object && copies.ContainsKey((Object)value) ? copies[(Object)value] : value);
 			}
 		}
-		copy.transform.position = position;
-		copy.transform.rotation = rotation;
 		return copy;
 	}
 	
@@ -82,9 +80,9 @@ public class GameObject : Object
 		Component component = (Component)Activator.CreateInstance(type);
 		component.gameObject = this;
 		components.Add(component);
-		if(component is MonoBehaviour)
+		if(component is MonoBehaviour behaviour)
 		{
-			MonoBehaviour.all.Add((MonoBehaviour)component);
+			MonoBehaviour.all.Add(behaviour);
 		}
 		return component;
 	}
@@ -117,10 +115,9 @@ public class Component : Object
 
 public class Transform : Component
 {
-	public Vector3 position;
-	public Quaternion rotation;
-	public Vector3 localPosition;
-	public Quaternion localRotation;
+	public Vector3 position, localPosition;
+	public Vector3 localScale = new Vector3(1, 1, 1);
+	public Quaternion rotation, localRotation;
 	internal List<Transform> children = new();
 	private Transform parentTransform;
 	
@@ -163,7 +160,7 @@ public class MonoBehaviour : Component
 			behaviour.stage = Math.Min(stage + 1, 2);
 			for(Type type = behaviour.GetType(); type != null; type = type.BaseType)
 			{
-				MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if(method != null)
 				{
 					method.Invoke(behaviour, null);
@@ -308,6 +305,14 @@ public static class Application
 
 public struct Vector3
 {
+	public float x, y, z;
+	
+	public Vector3(float x, float y, float z)
+	{
+		this.x = x;
+		this.y = y;
+		this.z = z;
+	}
 }
 
 public struct Quaternion

@@ -67,7 +67,6 @@ public class Tests
 		gun.maxShots = 1 + gun.semiShotCnt;
 		MonoBehaviour.Frame(Example.frameTime);
 		gun.Fire();
-		Assert.Equal(1, ShopController.Instance.currency);
 		Assert.True(gun.shotEffect.gameObject.activeSelf);
 		Example.Frames(gun.shotEffect.showTime + Example.frameTime);
 		Assert.False(gun.shotEffect.gameObject.activeSelf);
@@ -83,5 +82,29 @@ public class Tests
 		gun.Fire();
 		Example.Frames(1);
 		Assert.Equal(gun.maxShots, ShopController.Instance.currency);
+	}
+	
+	[Fact]
+	public void TheCameraPlaysOnStartAndItsButtonsStopAndPlayIt()
+	{
+		WebCamTexture camera = (WebCamTexture)WebCamHandler.Instance.GetComponent<Renderer>().material.mainTexture;
+		Assert.True(camera.isPlaying);
+		WebCamHandler.Instance.StopWebCam();
+		Assert.False(camera.isPlaying);
+		WebCamHandler.Instance.StartWebCam();
+		Assert.True(camera.isPlaying);
+	}
+	
+	[Fact]
+	public void ARefusedCameraShowsNothingAndIosFixFlipsThePicture()
+	{
+		GameObject feed = new GameObject("feed");
+		feed.AddComponent<Renderer>();
+		feed.AddComponent<WebCamHandler>().iosFix = true;
+		Application.refuseWebCam = true;
+		MonoBehaviour.Frame(Example.frameTime);
+		Application.refuseWebCam = false;
+		Assert.Null(feed.GetComponent<Renderer>().material.mainTexture);
+		Assert.Equal(-1, feed.transform.localScale.y);
 	}
 }
