@@ -76,7 +76,7 @@ public class WeaponController : MonoBehaviour
 	{		
 		foreach(Transform container in modelContainers)
 		{
-			Destroy(container.Find(modelName).gameObject);
+			DestroyImmediate(container.Find(modelName).gameObject);
 		}
 		
 		weaponList.Clear();

@@ -63,7 +63,7 @@ public class WebCamHandler : MonoBehaviour
 	
 	public void StartWebCam()
 	{
-		if(!wct.isPlaying)
+		if(wct != null && !wct.isPlaying)
 		{
 			wct.Play();
 		}	
@@ -71,7 +71,7 @@ public class WebCamHandler : MonoBehaviour
 	
 	public void StopWebCam()
 	{
-		if(wct.isPlaying)
+		if(wct != null && wct.isPlaying)
 		{
 			wct.Stop();
 		}	

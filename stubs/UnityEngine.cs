@@ -41,7 +41,7 @@ public class Object
 		return copy;
 	}
 	
-	public static void Destroy(Object obj)
+	public static void DestroyImmediate(Object obj)
 	{
 		((GameObject)obj).transform.parent = null;
 		((GameObject)obj).SetActive(false);

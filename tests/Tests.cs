@@ -106,5 +106,6 @@ public class Tests
 		Application.refuseWebCam = false;
 		Assert.Null(feed.GetComponent<Renderer>().material.mainTexture);
 		Assert.Equal(-1, feed.transform.localScale.y);
+		WebCamHandler.Instance.StartWebCam();
 	}
 }
