@@ -23,8 +23,7 @@ public class Example
 		while((line = Console.ReadLine()) != null)
 		{
 			bool selecting = controller.selectPrefabs.activeSelf;
-			int index;
-			if(selecting && line.StartsWith("open ") && int.TryParse(line.Substring(5), out index) && index >= 0 && index < controller.modelPrefabs.Length)
+			if(selecting && line.StartsWith("open ") && int.TryParse(line.Substring(5), out int index) && index >= 0 && index < controller.modelPrefabs.Length)
 			{
 				controller.Open(index);
 			}
