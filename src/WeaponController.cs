@@ -84,11 +84,11 @@ public class WeaponController : MonoBehaviour
 	
 	public void ChangeWeaponInstance()
 	{
-		foreach(Transform weapon in modelContainers)
+		foreach(Transform container in modelContainers)
 		{
-			if(weapon.gameObject.activeInHierarchy)
+			if(container.gameObject.activeInHierarchy)
 			{
-				this.weapon = weapon.GetComponentInChildren<Laser>();
+				weapon = container.GetComponentInChildren<Laser>();
 			}
 		}
 	}
